@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public enum CounterHeadState
+{
+    Vertical,
+    Horizontal
+}
+
+public enum FootState
+{
+    Normal,
+    Horizontal
+}
