@@ -10,10 +10,18 @@ using UnityEngine.SceneManagement;
 static class Host
 {
     public static readonly StringWriter Log = new StringWriter();
+    /// <summary>Made before any scene is loaded, so it is a prefab.</summary>
+    public static GameObject Bullet;
 
     /// <summary>Registers the scenes, loads the one at start and runs a frame. Gravity and input start anew.</summary>
     public static void Load(int start, params Action[] scenes)
     {
+        if (Bullet is null)
+        {
+            Bullet = Box("Bullet", 0, 0, 0.2f, 0.2f, "Bullet", trigger: true);
+            Bullet.AddComponent<Rigidbody2D>().gravityScale = 0;
+            Bullet.AddComponent<playerBullet>().bulletSpeed = 10;
+        }
         Console.SetOut(Log);
         Log.GetStringBuilder().Clear();
         Physics2D.gravity = new Vector2(0, -9.81f);
@@ -36,6 +44,15 @@ static class Host
         var go = new GameObject(name) { tag = tag };
         go.transform.position = new Vector3(x, y, 0);
         go.SetActive(active);
+        return go;
+    }
+
+    public static GameObject Box(string name, float x, float y, float width = 1, float height = 1, string tag = "Untagged", bool trigger = false)
+    {
+        var go = Make(name, x, y, tag);
+        var box = go.AddComponent<BoxCollider2D>();
+        box.size = new Vector2(width, height);
+        box.isTrigger = trigger;
         return go;
     }
 

@@ -6,7 +6,7 @@ using static GameUIManager;
 
 public class MenuTests
 {
-    static GameObject canvas, hud, optionsMenu, winMenu;
+    internal static GameObject canvas, hud, optionsMenu, winMenu;
     static GameObject[] panels;
 
     static void Empty() { }
@@ -28,7 +28,7 @@ public class MenuTests
         Host.Set(canvas.AddComponent<UIManager>(), "m_uiStates", states);
     }
 
-    static void Level()
+    internal static void Level()
     {
         hud = Host.Make("HUD");
         hud.AddComponent<HUDLogic>();

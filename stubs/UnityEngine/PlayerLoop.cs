@@ -21,7 +21,7 @@ namespace UnityEngine
         public static void RunFrame()
         {
             var waiting = routines.ToList();
-            foreach (var behaviour in Behaviours())
+            foreach (var behaviour in Live<MonoBehaviour>())
             {
                 if (!behaviour.started && Runs(behaviour.gameObject))
                 {
@@ -50,12 +50,12 @@ namespace UnityEngine
 
         internal static bool Runs(GameObject go) => go.activeSelf && go.scene.isLoaded && !SceneManager.building;
 
-        static List<MonoBehaviour> Behaviours() =>
-            objects.Where(Runs).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+        /// <summary>The components of the type on the objects that run now.</summary>
+        internal static List<T> Live<T>() => objects.Where(Runs).SelectMany(o => o.components.OfType<T>()).ToList();
 
         static void Each(string message)
         {
-            foreach (var behaviour in Behaviours())
+            foreach (var behaviour in Live<MonoBehaviour>())
                 if (behaviour.started && Runs(behaviour.gameObject))
                     Call(behaviour, message);
         }

@@ -1,0 +1,264 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class LevelTests
+{
+    static GameObject foot, body, head, gunPoint, level, winZone, hint, tutorial, block, platform, circle, triangle;
+
+    static void Ground() => Host.Box("Ground", 0, -0.5f, 100, 1);
+
+    static void Feet()
+    {
+        Ground();
+        Host.Make("KillZ", 0, -5, "KillZVolume");
+        Host.Make("KillY", 0, 10, "KillYVolume");
+        Host.Box("Butter", 0, 0, 6, 0.2f, trigger: true).AddComponent<ButterLogic>();
+        body = Host.Make("Body");
+        foot = Host.Box("Foot", 0, 0.25f, tag: "Player");
+        foot.transform.localScale = new Vector3(0.5f, 0.5f, 1);
+        foot.AddComponent<Rigidbody2D>();
+        Host.Set(foot.AddComponent<FootLogic>(), "m_body", body);
+    }
+
+    static GameObject Head(float x, float y)
+    {
+        gunPoint = Host.Make("GunPoint", x + 0.5f, y + 1);
+        head = Host.Box("Head", x, y, tag: "Player");
+        head.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+        head.AddComponent<Rigidbody2D>();
+        var gun = head.AddComponent<GunHead>();
+        gun.bullet = Host.Bullet;
+        gun.bulletPos = gunPoint.transform;
+        Host.Set(head.AddComponent<HeadLogic>(), "m_body", Host.Make("HeadBody"));
+        return head;
+    }
+
+    static Vector2 Velocity(GameObject go) => go.GetComponent<Rigidbody2D>().velocity;
+
+    static GameObject[] Clones() => ((GameObject[])Resources.FindObjectsOfTypeAll(typeof(GameObject))).Where(g => g.name == "Bullet(Clone)").ToArray();
+
+    static void Press(KeyCode key)
+    {
+        Input.keysDown.Add(key);
+        PlayerLoop.RunFrame();
+        PlayerLoop.RunFrame();
+    }
+
+    [Fact]
+    public void FeetWalkRightMoreSlowlyOnButter()
+    {
+        Host.Load(0, Feet);
+        Input.axes["Horizontal"] = 1;
+        Host.Run(0.6f);
+        var logic = foot.GetComponent<FootLogic>();
+        Assert.True(logic.isTouchingButter);
+        Assert.InRange(Velocity(foot).x, 3.5f, 4.01f);
+        Host.Run(1f);
+        Assert.False(logic.isTouchingButter);
+        Assert.InRange(Velocity(foot).x, 6f, 8.01f);
+        Assert.Equal(0.25f, foot.transform.position.y, 3);
+    }
+
+    [Fact]
+    public void FeetJumpTurnSidewaysAndRecoilAgainstTheirFacing()
+    {
+        Host.Load(0, Feet);
+        Host.Run(0.1f);
+        Press(KeyCode.W);
+        Host.Run(0.1f);
+        Assert.True(foot.transform.position.y > 1);
+        Host.Run(2);
+        Assert.Equal(0.25f, foot.transform.position.y, 3);
+
+        Press(KeyCode.S);
+        Assert.Equal(1, body.transform.right.y, 3);
+        Press(KeyCode.S);
+        Assert.Equal(1, body.transform.right.x, 3);
+
+        Press(KeyCode.Space);
+        Assert.True(Velocity(foot).x < -5);
+    }
+
+    [Fact]
+    public void FeetBelowKillZOrAboveKillYReloadTheScene()
+    {
+        foreach (float y in new[] { -6f, 11f })
+        {
+            Host.Load(0, Feet);
+            var old = foot;
+            old.transform.position = new Vector3(0, y, 0);
+            PlayerLoop.RunFrame();
+            Assert.False(old);
+            Assert.Equal(0.25f, foot.transform.position.y);
+        }
+    }
+
+    [Fact]
+    public void HeadShootsWithRecoilAndSidewaysOnlyUnderSomething()
+    {
+        Host.Load(0, () => { Ground(); Host.Box("Ceiling", 10, 1.5f, 4, 1); Head(0, 0.25f); });
+        Host.Run(0.1f);
+        Press(KeyCode.Space);
+        var bullet = Assert.Single(Clones());
+        Assert.Equal(gunPoint.transform.position.x, bullet.transform.position.x);
+        Assert.True(Velocity(head).x < -5);
+
+        Press(KeyCode.S);
+        Assert.Equal(1, head.transform.right.y, 3);
+        Host.Run(0.6f);
+        Press(KeyCode.Space);
+        Assert.Empty(Clones());
+        head.transform.position = new Vector3(10, 0.25f, 0);
+        PlayerLoop.RunFrame();
+        Press(KeyCode.Space);
+        Assert.Single(Clones());
+    }
+
+    [Fact]
+    public void BulletsFlyUpBreakBlocksAndGoOnTouchingAnythingButAPlayerOrAfterALittle()
+    {
+        Host.Load(0, () =>
+        {
+            block = Host.Box("Block", 0, 2, tag: "DestroyableBlock");
+            Host.Box("Player", 5, 2, tag: "Player");
+            foreach (float x in new[] { 0f, 5, 10 })
+                Object.Instantiate(Host.Bullet, new Vector3(x, 0, 0), Quaternion.Euler(0, 0, 0));
+        });
+        Host.Run(0.3f);
+        Assert.False(block);
+        var left = Clones();
+        Assert.Equal(new[] { 5f, 10 }, left.Select(b => b.transform.position.x));
+        Assert.Equal(3, left[1].transform.position.y, 3);
+        Host.Run(0.4f);
+        Assert.Empty(Clones());
+    }
+
+    [Fact]
+    public void ShotButtonSlidesThePlatformToTheEndMarker()
+    {
+        Host.Load(0, () =>
+        {
+            var button = Host.Box("Button", 0, 2, trigger: true);
+            button.AddComponent<AudioSource>();
+            platform = Host.Box("Platform", 5, 0);
+            Host.Set(Host.Set(Host.Set(button.AddComponent<ButtonBase>(), "m_movingPlatform", platform),
+                "m_startTransform", Host.Make("Start", 5, 0).transform), "m_endTransform", Host.Make("End", 5, 3).transform);
+            Object.Instantiate(Host.Bullet, new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0));
+        });
+        Host.Run(0.5f);
+        Assert.Contains("sound: ShootButton", Host.Log.ToString());
+        Assert.True(platform.transform.position.y > 0);
+        Host.Run(2.5f);
+        Assert.Equal(3, platform.transform.position.y);
+    }
+
+    [Fact]
+    public void ButterStopsAFallingHead()
+    {
+        Host.Load(0, () => { Host.Box("Butter", 0, 1, 4, 0.5f, trigger: true).AddComponent<ButterLogic>(); Head(0, 3); });
+        int frames = 0;
+        do PlayerLoop.RunFrame(); while (Velocity(head).y != 0 && ++frames < 100);
+        Assert.InRange(head.transform.position.y, 1, 1.6f);
+    }
+
+    [Fact]
+    public void DrillBreaksABlockItRunsInto()
+    {
+        Host.Load(0, () =>
+        {
+            var drill = Host.Box("Drill", 0, 0);
+            drill.AddComponent<Rigidbody2D>().velocity = new Vector2(5, 0);
+            drill.GetComponent<Rigidbody2D>().gravityScale = 0;
+            drill.AddComponent<DrillHead>();
+            block = Host.Box("Block", 3, 0, tag: "DestroyableBlock");
+        });
+        Host.Run(0.5f);
+        Assert.False(block);
+    }
+
+    [Fact]
+    public void FeetReachingTheGoalRevolveTheLevelAndBringOutTheHead()
+    {
+        Host.Load(0, () =>
+        {
+            level = Host.Make("Level");
+            winZone = Host.Box("WinZone", 5, 0, trigger: true);
+            Head(0, 5);
+            foot = Host.Box("Foot", 0, 0, tag: "Player");
+            foot.AddComponent<Rigidbody2D>();
+            var goal = Host.Box("Goal", 0, 0, 2, 2, trigger: true);
+            goal.AddComponent<AudioSource>();
+            var logic = goal.AddComponent<WinningLogic>();
+            Host.Set(Host.Set(Host.Set(Host.Set(logic, "m_level", level), "m_winZone", winZone), "m_head", head), "m_foot", foot);
+        });
+        Host.Run(0.5f);
+        Assert.Contains("sound: Revolve", Host.Log.ToString());
+        Assert.False(foot);
+        Assert.Equal(20, Physics2D.gravity.y);
+        Assert.False(head.activeSelf || winZone.activeSelf);
+        Host.Run(0.3f);
+        Assert.Equal(-1, level.transform.right.x, 3);
+        Assert.True(head.activeSelf && winZone.activeSelf);
+    }
+
+    [Fact]
+    public void APlayerInTheWinZoneShowsTheWinMenu()
+    {
+        Host.Load(0, () =>
+        {
+            MenuTests.Level();
+            Host.Box("WinZone", 0, 0, 2, 2, trigger: true).AddComponent<WinZoneLogic>();
+            Host.Box("Head", 0, 3, tag: "Player").AddComponent<Rigidbody2D>();
+        });
+        Host.Run(1);
+        Assert.True(MenuTests.winMenu.activeSelf);
+        Assert.False(MenuTests.hud.activeSelf);
+    }
+
+    [Fact]
+    public void TheTutorialHidesItsHintOnContactAndGoes()
+    {
+        Host.Load(0, () =>
+        {
+            Ground();
+            hint = Host.Make("Hint");
+            tutorial = Host.Box("Tutorial", 3, 0.5f, trigger: true);
+            Host.Set(tutorial.AddComponent<LevelZeroTurotial>(), "_hiddenGameObject2", hint);
+            var walker = Host.Box("Walker", 0, 0.5f, tag: "Player");
+            walker.AddComponent<Rigidbody2D>().velocity = new Vector2(5, 0);
+        });
+        Host.Run(0.3f);
+        Assert.True(hint.activeSelf);
+        Host.Run(0.3f);
+        Assert.False(hint.activeSelf);
+        Assert.False(tutorial);
+    }
+
+    [Fact]
+    public void ShapesFollowTheMouseAndGravityFlips()
+    {
+        Host.Load(0, () =>
+        {
+            circle = Host.Box("Circle", 0, 0);
+            circle.AddComponent<Rigidbody2D>().gravityScale = 0;
+            circle.AddComponent<CircleLogic>();
+            triangle = Host.Box("Triangle", 5, 0);
+            triangle.AddComponent<Rigidbody2D>().gravityScale = 0;
+            triangle.AddComponent<TriangleLogic>();
+            Host.Make("Gravity").AddComponent<NewBehaviourScript>();
+        });
+        Input.axes["Mouse X"] = 2;
+        Input.buttons.Add("Fire1");
+        Host.Run(0.2f);
+        Assert.Equal(9.81f, Physics2D.gravity.y);
+        Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
+        Assert.True(Velocity(circle).x > 0);
+        float turned = triangle.GetComponent<Rigidbody2D>().rotation;
+        Assert.True(turned < 0);
+        Input.buttons.Clear();
+        Input.buttons.Add("Fire2");
+        Host.Run(0.2f);
+        Assert.True(triangle.GetComponent<Rigidbody2D>().rotation > turned);
+    }
+}
