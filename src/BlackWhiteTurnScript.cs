@@ -3,6 +3,12 @@ using UnityEngine.SceneManagement;
 
 public class BlackWhiteTurnScript : MonoBehaviour
 {
+    // Start is called before the first frame update
+    void Start()
+    {
+        TurnWhiteIntoBlack();
+    }
+
     /// <summary>
     /// Swaps colours of sprites in loaded scenes, including inactive ones. A red channel of exactly
     /// 0 turns the sprite white, anything else turns it black. Alpha is kept.

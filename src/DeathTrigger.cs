@@ -5,6 +5,7 @@ public class DeathTrigger : MonoBehaviour
 {
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        
+        if (collision != null && collision.tag == "Player")
+            SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
     }
 }

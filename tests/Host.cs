@@ -21,6 +21,7 @@ static class Host
             Bullet = Box("Bullet", 0, 0, 0.2f, 0.2f, "Bullet", trigger: true);
             Bullet.AddComponent<Rigidbody2D>().gravityScale = 0;
             Bullet.AddComponent<playerBullet>().bulletSpeed = 10;
+            Bullet.AddComponent<SpriteRenderer>().color = new Color(0, 0, 0, 1);
         }
         Console.SetOut(Log);
         Log.GetStringBuilder().Clear();

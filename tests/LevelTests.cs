@@ -261,4 +261,46 @@ public class LevelTests
         Host.Run(0.2f);
         Assert.True(triangle.GetComponent<Rigidbody2D>().rotation > turned);
     }
+
+    [Fact]
+    public void APlayerEnteringADeathTriggerReloadsTheScene()
+    {
+        Host.Load(0, () =>
+        {
+            Host.Box("Death", 0, 0, 2, 2, trigger: true).AddComponent<DeathTrigger>();
+            Host.Box("Rock", 0, 0).AddComponent<Rigidbody2D>();
+            foot = Host.Box("Foot", 0, 3, tag: "Player");
+            foot.AddComponent<Rigidbody2D>();
+        });
+        var old = foot;
+        Host.Run(0.3f);
+        Assert.True(old);
+        Host.Run(0.7f);
+        Assert.False(old);
+    }
+
+    [Fact]
+    public void BlackWhiteTurnSwapsTheLoadedScenesSpriteColoursKeepingAlpha()
+    {
+        SpriteRenderer black = null, white = null, hidden = null;
+        SpriteRenderer Sprite(string name, float shade, float alpha)
+        {
+            var sprite = Host.Make(name).AddComponent<SpriteRenderer>();
+            sprite.color = new Color(shade, shade, shade, alpha);
+            return sprite;
+        }
+        Host.Load(0, () =>
+        {
+            black = Sprite("Black", 0, 0.5f);
+            white = Sprite("White", 1, 1);
+            hidden = Sprite("Hidden", 0, 1);
+            hidden.gameObject.SetActive(false);
+            Host.Make("Turn").AddComponent<BlackWhiteTurnScript>();
+        });
+        PlayerLoop.RunFrame();
+        Assert.Equal(new Color(255, 255, 255, 0.5f), black.color);
+        Assert.Equal(new Color(0, 0, 0, 1), white.color);
+        Assert.Equal(new Color(255, 255, 255, 1), hidden.color);
+        Assert.Equal(new Color(0, 0, 0, 1), Host.Bullet.GetComponent<SpriteRenderer>().color);
+    }
 }
