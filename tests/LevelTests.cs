@@ -6,37 +6,37 @@ public class LevelTests
 {
     static GameObject foot, body, head, gunPoint, level, winZone, hint, tutorial, block, platform, circle, triangle;
 
-    static void Ground() => Host.Box("Ground", 0, -0.5f, 100, 1);
+    static void Ground() => Scenes.Box("Ground", 0, -0.5f, 100, 1);
 
     static void Feet()
     {
         Ground();
-        Host.Make("KillZ", 0, -5, "KillZVolume");
-        Host.Make("KillY", 0, 10, "KillYVolume");
-        Host.Box("Butter", 0, 0, 6, 0.2f, trigger: true).AddComponent<ButterLogic>();
-        body = Host.Make("Body");
-        foot = Host.Box("Foot", 0, 0.25f, tag: "Player");
+        Scenes.Make("KillZ", 0, -5, "KillZVolume");
+        Scenes.Make("KillY", 0, 10, "KillYVolume");
+        Scenes.Box("Butter", 0, 0, 6, 0.2f, trigger: true).AddComponent<ButterLogic>();
+        body = Scenes.Make("Body");
+        foot = Scenes.Box("Foot", 0, 0.25f, tag: "Player");
         foot.transform.localScale = new Vector3(0.5f, 0.5f, 1);
         foot.AddComponent<Rigidbody2D>();
-        Host.Set(foot.AddComponent<FootLogic>(), "m_body", body);
+        Scenes.Set(foot.AddComponent<FootLogic>(), ("m_body", body));
     }
 
     static GameObject Head(float x, float y)
     {
-        gunPoint = Host.Make("GunPoint", x + 0.5f, y + 1);
-        head = Host.Box("Head", x, y, tag: "Player");
+        gunPoint = Scenes.Make("GunPoint", x + 0.5f, y + 1);
+        head = Scenes.Box("Head", x, y, tag: "Player");
         head.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
         head.AddComponent<Rigidbody2D>();
         var gun = head.AddComponent<GunHead>();
-        gun.bullet = Host.Bullet;
+        gun.bullet = Scenes.Bullet;
         gun.bulletPos = gunPoint.transform;
-        Host.Set(head.AddComponent<HeadLogic>(), "m_body", Host.Make("HeadBody"));
+        Scenes.Set(head.AddComponent<HeadLogic>(), ("m_body", Scenes.Make("HeadBody")));
         return head;
     }
 
     static Vector2 Velocity(GameObject go) => go.GetComponent<Rigidbody2D>().velocity;
 
-    static GameObject[] Clones() => ((GameObject[])Resources.FindObjectsOfTypeAll(typeof(GameObject))).Where(g => g.name == "Bullet(Clone)").ToArray();
+    static GameObject[] Clones() => Scenes.Loaded().Where(g => g.name == "Bullet(Clone)").ToArray();
 
     static void Press(KeyCode key)
     {
@@ -97,7 +97,7 @@ public class LevelTests
     [Fact]
     public void HeadShootsWithRecoilAndSidewaysOnlyUnderSomething()
     {
-        Host.Load(0, () => { Ground(); Host.Box("Ceiling", 10, 1.5f, 4, 1); Head(0, 0.25f); });
+        Host.Load(0, () => { Ground(); Scenes.Box("Ceiling", 10, 1.5f, 4, 1); Head(0, 0.25f); });
         Host.Run(0.1f);
         Press(KeyCode.Space);
         var bullet = Assert.Single(Clones());
@@ -120,10 +120,10 @@ public class LevelTests
     {
         Host.Load(0, () =>
         {
-            block = Host.Box("Block", 0, 2, tag: "DestroyableBlock");
-            Host.Box("Player", 5, 2, tag: "Player");
+            block = Scenes.Box("Block", 0, 2, tag: "DestroyableBlock");
+            Scenes.Box("Player", 5, 2, tag: "Player");
             foreach (float x in new[] { 0f, 5, 10 })
-                Object.Instantiate(Host.Bullet, new Vector3(x, 0, 0), Quaternion.Euler(0, 0, 0));
+                Object.Instantiate(Scenes.Bullet, new Vector3(x, 0, 0), Quaternion.Euler(0, 0, 0));
         });
         Host.Run(0.3f);
         Assert.False(block);
@@ -139,12 +139,12 @@ public class LevelTests
     {
         Host.Load(0, () =>
         {
-            var button = Host.Box("Button", 0, 2, trigger: true);
+            var button = Scenes.Box("Button", 0, 2, trigger: true);
             button.AddComponent<AudioSource>();
-            platform = Host.Box("Platform", 5, 0);
-            Host.Set(Host.Set(Host.Set(button.AddComponent<ButtonBase>(), "m_movingPlatform", platform),
-                "m_startTransform", Host.Make("Start", 5, 0).transform), "m_endTransform", Host.Make("End", 5, 3).transform);
-            Object.Instantiate(Host.Bullet, new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0));
+            platform = Scenes.Box("Platform", 5, 0);
+            Scenes.Set(button.AddComponent<ButtonBase>(), ("m_movingPlatform", platform),
+                ("m_startTransform", Scenes.Make("Start", 5, 0).transform), ("m_endTransform", Scenes.Make("End", 5, 3).transform));
+            Object.Instantiate(Scenes.Bullet, new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0));
         });
         Host.Run(0.5f);
         Assert.Contains("sound: ShootButton", Host.Log.ToString());
@@ -156,7 +156,7 @@ public class LevelTests
     [Fact]
     public void ButterStopsAFallingHead()
     {
-        Host.Load(0, () => { Host.Box("Butter", 0, 1, 4, 0.5f, trigger: true).AddComponent<ButterLogic>(); Head(0, 3); });
+        Host.Load(0, () => { Scenes.Box("Butter", 0, 1, 4, 0.5f, trigger: true).AddComponent<ButterLogic>(); Head(0, 3); });
         int frames = 0;
         do PlayerLoop.RunFrame(); while (Velocity(head).y != 0 && ++frames < 100);
         Assert.InRange(head.transform.position.y, 1, 1.6f);
@@ -167,11 +167,11 @@ public class LevelTests
     {
         Host.Load(0, () =>
         {
-            var drill = Host.Box("Drill", 0, 0);
+            var drill = Scenes.Box("Drill", 0, 0);
             drill.AddComponent<Rigidbody2D>().velocity = new Vector2(5, 0);
             drill.GetComponent<Rigidbody2D>().gravityScale = 0;
             drill.AddComponent<DrillHead>();
-            block = Host.Box("Block", 3, 0, tag: "DestroyableBlock");
+            block = Scenes.Box("Block", 3, 0, tag: "DestroyableBlock");
         });
         Host.Run(0.5f);
         Assert.False(block);
@@ -182,15 +182,14 @@ public class LevelTests
     {
         Host.Load(0, () =>
         {
-            level = Host.Make("Level");
-            winZone = Host.Box("WinZone", 5, 0, trigger: true);
+            level = Scenes.Make("Level");
+            winZone = Scenes.Box("WinZone", 5, 0, trigger: true);
             Head(0, 5);
-            foot = Host.Box("Foot", 0, 0, tag: "Player");
+            foot = Scenes.Box("Foot", 0, 0, tag: "Player");
             foot.AddComponent<Rigidbody2D>();
-            var goal = Host.Box("Goal", 0, 0, 2, 2, trigger: true);
+            var goal = Scenes.Box("Goal", 0, 0, 2, 2, trigger: true);
             goal.AddComponent<AudioSource>();
-            var logic = goal.AddComponent<WinningLogic>();
-            Host.Set(Host.Set(Host.Set(Host.Set(logic, "m_level", level), "m_winZone", winZone), "m_head", head), "m_foot", foot);
+            Scenes.Set(goal.AddComponent<WinningLogic>(), ("m_level", level), ("m_winZone", winZone), ("m_head", head), ("m_foot", foot));
         });
         Host.Run(0.5f);
         Assert.Contains("sound: Revolve", Host.Log.ToString());
@@ -207,13 +206,13 @@ public class LevelTests
     {
         Host.Load(0, () =>
         {
-            MenuTests.Level();
-            Host.Box("WinZone", 0, 0, 2, 2, trigger: true).AddComponent<WinZoneLogic>();
-            Host.Box("Head", 0, 3, tag: "Player").AddComponent<Rigidbody2D>();
+            Scenes.UI();
+            Scenes.Box("WinZone", 0, 0, 2, 2, trigger: true).AddComponent<WinZoneLogic>();
+            Scenes.Box("Head", 0, 3, tag: "Player").AddComponent<Rigidbody2D>();
         });
         Host.Run(1);
-        Assert.True(MenuTests.winMenu.activeSelf);
-        Assert.False(MenuTests.hud.activeSelf);
+        Assert.True(Scenes.Find("WinMenu").activeSelf);
+        Assert.False(Scenes.Find("HUD").activeSelf);
     }
 
     [Fact]
@@ -222,10 +221,10 @@ public class LevelTests
         Host.Load(0, () =>
         {
             Ground();
-            hint = Host.Make("Hint");
-            tutorial = Host.Box("Tutorial", 3, 0.5f, trigger: true);
-            Host.Set(tutorial.AddComponent<LevelZeroTurotial>(), "_hiddenGameObject2", hint);
-            var walker = Host.Box("Walker", 0, 0.5f, tag: "Player");
+            hint = Scenes.Make("Hint");
+            tutorial = Scenes.Box("Tutorial", 3, 0.5f, trigger: true);
+            Scenes.Set(tutorial.AddComponent<LevelZeroTurotial>(), ("_hiddenGameObject2", hint));
+            var walker = Scenes.Box("Walker", 0, 0.5f, tag: "Player");
             walker.AddComponent<Rigidbody2D>().velocity = new Vector2(5, 0);
         });
         Host.Run(0.3f);
@@ -240,13 +239,13 @@ public class LevelTests
     {
         Host.Load(0, () =>
         {
-            circle = Host.Box("Circle", 0, 0);
+            circle = Scenes.Box("Circle", 0, 0);
             circle.AddComponent<Rigidbody2D>().gravityScale = 0;
             circle.AddComponent<CircleLogic>();
-            triangle = Host.Box("Triangle", 5, 0);
+            triangle = Scenes.Box("Triangle", 5, 0);
             triangle.AddComponent<Rigidbody2D>().gravityScale = 0;
             triangle.AddComponent<TriangleLogic>();
-            Host.Make("Gravity").AddComponent<NewBehaviourScript>();
+            Scenes.Make("Gravity").AddComponent<NewBehaviourScript>();
         });
         Input.axes["Mouse X"] = 2;
         Input.buttons.Add("Fire1");
@@ -267,9 +266,9 @@ public class LevelTests
     {
         Host.Load(0, () =>
         {
-            Host.Box("Death", 0, 0, 2, 2, trigger: true).AddComponent<DeathTrigger>();
-            Host.Box("Rock", 0, 0).AddComponent<Rigidbody2D>();
-            foot = Host.Box("Foot", 0, 3, tag: "Player");
+            Scenes.Box("Death", 0, 0, 2, 2, trigger: true).AddComponent<DeathTrigger>();
+            Scenes.Box("Rock", 0, 0).AddComponent<Rigidbody2D>();
+            foot = Scenes.Box("Foot", 0, 3, tag: "Player");
             foot.AddComponent<Rigidbody2D>();
         });
         var old = foot;
@@ -285,7 +284,7 @@ public class LevelTests
         SpriteRenderer black = null, white = null, hidden = null;
         SpriteRenderer Sprite(string name, float shade, float alpha)
         {
-            var sprite = Host.Make(name).AddComponent<SpriteRenderer>();
+            var sprite = Scenes.Make(name).AddComponent<SpriteRenderer>();
             sprite.color = new Color(shade, shade, shade, alpha);
             return sprite;
         }
@@ -295,12 +294,12 @@ public class LevelTests
             white = Sprite("White", 1, 1);
             hidden = Sprite("Hidden", 0, 1);
             hidden.gameObject.SetActive(false);
-            Host.Make("Turn").AddComponent<BlackWhiteTurnScript>();
+            Scenes.Make("Turn").AddComponent<BlackWhiteTurnScript>();
         });
         PlayerLoop.RunFrame();
         Assert.Equal(new Color(255, 255, 255, 0.5f), black.color);
         Assert.Equal(new Color(0, 0, 0, 1), white.color);
         Assert.Equal(new Color(255, 255, 255, 1), hidden.color);
-        Assert.Equal(new Color(0, 0, 0, 1), Host.Bullet.GetComponent<SpriteRenderer>().color);
+        Assert.Equal(new Color(0, 0, 0, 1), Scenes.Bullet.GetComponent<SpriteRenderer>().color);
     }
 }

@@ -1,4 +1,7 @@
-using System.Collections.Generic;
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -6,52 +9,15 @@ using static GameUIManager;
 
 public class MenuTests
 {
-    internal static GameObject canvas, hud, optionsMenu, winMenu;
-    static GameObject[] panels;
-
-    static void Empty() { }
-
-    static void Title()
-    {
-        var background = Host.Make("Background");
-        background.AddComponent<Animator>();
-        canvas = Host.Make("Canvas");
-        canvas.AddComponent<MainMenuLogic>().background = background;
-        canvas.AddComponent<SelectLevelLogic>();
-        panels = new GameObject[4];
-        var states = new List<UIStateStruct>();
-        for (int i = 0; i < panels.Length; i++)
-        {
-            panels[i] = Host.Make(((UIState)i).ToString(), active: i == 0);
-            states.Add(new UIStateStruct { m_uiState = (UIState)i, m_uiObject = panels[i] });
-        }
-        Host.Set(canvas.AddComponent<UIManager>(), "m_uiStates", states);
-    }
-
-    internal static void Level()
-    {
-        hud = Host.Make("HUD");
-        hud.AddComponent<HUDLogic>();
-        optionsMenu = Host.Make("OptionsMenu", active: false);
-        optionsMenu.AddComponent<GameOptionMenu>();
-        winMenu = Host.Make("WinMenu", active: false);
-        winMenu.AddComponent<AudioSource>();
-        winMenu.AddComponent<WinUILogic>();
-        Host.Set(Host.Make("UI").AddComponent<GameUIManager>(), "m_uiStates", new List<GameUIStateStruct>
-        {
-            new GameUIStateStruct { m_uiState = GameUIState.None, m_uiObject = hud },
-            new GameUIStateStruct { m_uiState = GameUIState.OptionsMenu, m_uiObject = optionsMenu },
-            new GameUIStateStruct { m_uiState = GameUIState.WinMenu, m_uiObject = winMenu },
-        });
-    }
-
     static int Scene() => SceneManager.GetActiveScene().buildIndex;
+
+    static bool[] Panels() => new[] { "MainMenu", "OptionsMenu", "LevelChooseMenu", "AudioMenu" }.Select(p => Scenes.Find(p).activeSelf).ToArray();
 
     [Fact]
     public void StartButtonAnimatesTheBackgroundThenLoadsLevelOne()
     {
-        Host.Load(0, Title, Empty);
-        canvas.SendMessage("OnClickedStartButton");
+        Host.Load(0);
+        Scenes.Find("Canvas").SendMessage("OnClickedStartButton");
         Assert.Contains("animator: Start", Host.Log.ToString());
         Host.Run(1.5f);
         Assert.Equal(0, Scene());
@@ -62,44 +28,46 @@ public class MenuTests
     [Fact]
     public void TitleButtonsSwitchPanelsChooseLevelsAndQuit()
     {
-        Host.Load(0, Title, Empty, Empty, Empty);
+        Host.Load(0);
+        var canvas = Scenes.Find("Canvas");
         canvas.SendMessage("OnClickedOptionsButton");
-        Assert.Equal(new[] { false, true, false, false }, System.Array.ConvertAll(panels, p => p.activeSelf));
+        Assert.Equal(new[] { false, true, false, false }, Panels());
         canvas.SendMessage("OnClickedChooseLevel");
-        Assert.Equal(new[] { false, false, true, false }, System.Array.ConvertAll(panels, p => p.activeSelf));
+        Assert.Equal(new[] { false, false, true, false }, Panels());
         canvas.SendMessage("OnClickedBack");
-        Assert.Equal(new[] { true, false, false, false }, System.Array.ConvertAll(panels, p => p.activeSelf));
+        Assert.Equal(new[] { true, false, false, false }, Panels());
         canvas.SendMessage("OnClickedQuitButton");
         Assert.Contains("quit", Host.Log.ToString());
         Assert.True(Application.quitRequested);
-        canvas.SendMessage("ChooseLevel", 3);
+        canvas.SendMessage("ChooseLevel", 2);
         PlayerLoop.RunFrame();
-        Assert.Equal(3, Scene());
+        Assert.Equal(2, Scene());
     }
 
     [Fact]
     public void LevelMenusRestartShowOptionsResumeQuitAndGoBackToTitle()
     {
-        Host.Load(1, Title, Level);
+        Host.Load(1);
         var first = Instance;
-        hud.SendMessage("OnClickedRestart");
+        Scenes.Find("HUD").SendMessage("OnClickedRestart");
         PlayerLoop.RunFrame();
         Assert.Equal(1, Scene());
         Assert.False(first);
         Assert.True(Instance);
         Assert.NotSame(first, Instance);
 
+        GameObject hud = Scenes.Find("HUD"), options = Scenes.Find("OptionsMenu");
         hud.SendMessage("OnClickedOptionsMenu");
-        Assert.True(optionsMenu.activeSelf);
+        Assert.True(options.activeSelf);
         Assert.False(hud.activeSelf);
-        optionsMenu.SendMessage("OnClickedResume");
+        options.SendMessage("OnClickedResume");
         Assert.True(hud.activeSelf);
-        Assert.False(optionsMenu.activeSelf);
+        Assert.False(options.activeSelf);
 
         hud.SendMessage("OnClickedOptionsMenu");
-        optionsMenu.SendMessage("OnClickedQuit");
+        options.SendMessage("OnClickedQuit");
         Assert.Contains("quit", Host.Log.ToString());
-        optionsMenu.SendMessage("OnClickedBackToTitle");
+        options.SendMessage("OnClickedBackToTitle");
         PlayerLoop.RunFrame();
         Assert.Equal(0, Scene());
     }
@@ -107,7 +75,7 @@ public class MenuTests
     [Fact]
     public void WinMenuLoadsTheNextSceneAfterTwoSecondsAndTheTitleAfterTheLast()
     {
-        Host.Load(1, Empty, Level, Level);
+        Host.Load(1);
         Instance.SetUIState(GameUIState.WinMenu);
         Host.Run(1.9f);
         Assert.Contains("sound: Win", Host.Log.ToString());
@@ -118,5 +86,20 @@ public class MenuTests
         Instance.SetUIState(GameUIState.WinMenu);
         Host.Run(2.1f);
         Assert.Equal(0, Scene());
+    }
+
+    [Fact]
+    public void TheReadmesSampleSessionPrintsWhatItSays()
+    {
+        var sample = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "README.md")).Split("## Sample session")[1].Split("```");
+        var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll"))
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+        };
+        using var example = Process.Start(start);
+        example.StandardInput.Write(sample[1].TrimStart());
+        example.StandardInput.Close();
+        Assert.Equal(sample[3].Trim(), example.StandardOutput.ReadToEnd().Trim());
     }
 }
