@@ -56,15 +56,9 @@ public static class Scenes
             ("m_startTransform", Make("PlatformStart", 3, 2).transform), ("m_endTransform", Make("PlatformEnd", 3, 4.5f).transform));
         Box("Block", 6, 0.5f, tag: "DestroyableBlock");
 
-        var head = Box("Head", 0, 5.75f, tag: "Player");
-        head.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
-        head.AddComponent<Rigidbody2D>();
-        head.AddComponent<AudioSource>();
-        var gun = head.AddComponent<GunHead>();
-        gun.bullet = Bullet;
-        gun.bulletPos = Make("GunPoint", 0, 5.2f).transform;
-        gun.bulletPos.rotation = Quaternion.Euler(0, 0, 180);
-        Set(head.AddComponent<HeadLogic>(), ("m_body", Make("HeadBody", 0, 5.75f)));
+        var gunPoint = Make("GunPoint", 0, 5.2f).transform;
+        gunPoint.rotation = Quaternion.Euler(0, 0, 180);
+        var head = Head(0, 5.75f, gunPoint);
         head.SetActive(false);
         var winZone = WinZone(2.5f, 5.5f, 1);
         winZone.SetActive(false);
@@ -72,6 +66,20 @@ public static class Scenes
         goal.AddComponent<AudioSource>();
         Set(goal.AddComponent<WinningLogic>(), ("m_level", Make("Level")), ("m_winZone", winZone), ("m_head", head), ("m_foot", foot));
         UI();
+    }
+
+    /// <summary>The head, whose gun fires the bullet prefab from the gun point.</summary>
+    public static GameObject Head(float x, float y, Transform gunPoint)
+    {
+        var head = Box("Head", x, y, tag: "Player");
+        head.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+        head.AddComponent<Rigidbody2D>();
+        head.AddComponent<AudioSource>();
+        var gun = head.AddComponent<GunHead>();
+        gun.bullet = Bullet;
+        gun.bulletPos = gunPoint;
+        Set(head.AddComponent<HeadLogic>(), ("m_body", Make("HeadBody", x, y)));
+        return head;
     }
 
     public static void Shapes()

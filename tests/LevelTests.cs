@@ -24,14 +24,7 @@ public class LevelTests
     static GameObject Head(float x, float y)
     {
         gunPoint = Scenes.Make("GunPoint", x + 0.5f, y + 1);
-        head = Scenes.Box("Head", x, y, tag: "Player");
-        head.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
-        head.AddComponent<Rigidbody2D>();
-        var gun = head.AddComponent<GunHead>();
-        gun.bullet = Scenes.Bullet;
-        gun.bulletPos = gunPoint.transform;
-        Scenes.Set(head.AddComponent<HeadLogic>(), ("m_body", Scenes.Make("HeadBody")));
-        return head;
+        return head = Scenes.Head(x, y, gunPoint.transform);
     }
 
     static Vector2 Velocity(GameObject go) => go.GetComponent<Rigidbody2D>().velocity;
