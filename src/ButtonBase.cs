@@ -7,6 +7,7 @@ using System.Collections;
 public class ButtonBase : MonoBehaviour
 {
     private bool m_isActivated;
+    private bool m_isMoving;
     
     [SerializeField]
     private GameObject m_movingPlatform;
@@ -36,8 +37,10 @@ public class ButtonBase : MonoBehaviour
             m_isActivated = false;
         }
 
-        if (m_isActivated)
+        // One slide per activation: a coroutine started each frame would fight the first one.
+        if (m_isActivated && !m_isMoving)
         {
+            m_isMoving = true;
             StartCoroutine(MovingToPosition(m_startTransform, m_endTransform, 1f));
         }
     }
@@ -71,6 +74,7 @@ public class ButtonBase : MonoBehaviour
         }
 
         m_isActivated = false;
+        m_isMoving = false;
     }
 
     private bool IsMovingPlatformOnStartPosition()

@@ -141,8 +141,8 @@ public class LevelTests
         });
         Host.Run(0.5f);
         Assert.Contains("sound: ShootButton", Host.Log.ToString());
-        Assert.True(platform.transform.position.y > 0);
-        Host.Run(2.5f);
+        Assert.InRange(platform.transform.position.y, 1, 2);
+        Host.Run(0.7f);
         Assert.Equal(3, platform.transform.position.y);
     }
 
