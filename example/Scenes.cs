@@ -43,10 +43,7 @@ public static class Scenes
         Ground();
         Make("KillZVolume", 0, -5, "KillZVolume");
         Make("KillYVolume", 0, 10, "KillYVolume");
-        var foot = Box("Foot", -10, 0.25f, tag: "Player");
-        foot.transform.localScale = new Vector3(0.5f, 0.5f, 1);
-        foot.AddComponent<Rigidbody2D>();
-        Set(foot.AddComponent<FootLogic>(), ("m_body", Make("FootBody", -10, 0.25f)));
+        var foot = Foot(-10, 0.25f);
         Set(Box("Tutorial", -8, 0.5f, 0.5f, 1, trigger: true).AddComponent<LevelZeroTurotial>(), ("_hiddenGameObject1", Make("Hint", -8, 2)));
         Box("Butter", -5, 0, 2, 0.2f, trigger: true).AddComponent<ButterLogic>();
         Box("Pit", -13, 0.5f, trigger: true).AddComponent<DeathTrigger>();
@@ -66,6 +63,16 @@ public static class Scenes
         goal.AddComponent<AudioSource>();
         Set(goal.AddComponent<WinningLogic>(), ("m_level", Make("Level")), ("m_winZone", winZone), ("m_head", head), ("m_foot", foot));
         UI();
+    }
+
+    /// <summary>The feet, which turn their body.</summary>
+    public static GameObject Foot(float x, float y)
+    {
+        var foot = Box("Foot", x, y, tag: "Player");
+        foot.transform.localScale = new Vector3(0.5f, 0.5f, 1);
+        foot.AddComponent<Rigidbody2D>();
+        Set(foot.AddComponent<FootLogic>(), ("m_body", Make("FootBody", x, y)));
+        return foot;
     }
 
     /// <summary>The head, whose gun fires the bullet prefab from the gun point.</summary>

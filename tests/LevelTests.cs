@@ -4,7 +4,7 @@ using Xunit;
 
 public class LevelTests
 {
-    static GameObject foot, body, head, gunPoint, level, winZone, hint, tutorial, block, platform, circle, triangle;
+    static GameObject foot, head, gunPoint, level, winZone, hint, tutorial, block, platform, circle, triangle;
 
     static void Ground() => Scenes.Box("Ground", 0, -0.5f, 100, 1);
 
@@ -14,11 +14,7 @@ public class LevelTests
         Scenes.Make("KillZ", 0, -5, "KillZVolume");
         Scenes.Make("KillY", 0, 10, "KillYVolume");
         Scenes.Box("Butter", 0, 0, 6, 0.2f, trigger: true).AddComponent<ButterLogic>();
-        body = Scenes.Make("Body");
-        foot = Scenes.Box("Foot", 0, 0.25f, tag: "Player");
-        foot.transform.localScale = new Vector3(0.5f, 0.5f, 1);
-        foot.AddComponent<Rigidbody2D>();
-        Scenes.Set(foot.AddComponent<FootLogic>(), ("m_body", body));
+        foot = Scenes.Foot(0, 0.25f);
     }
 
     static GameObject Head(float x, float y)
@@ -64,6 +60,7 @@ public class LevelTests
         Host.Run(2);
         Assert.Equal(0.25f, foot.transform.position.y, 3);
 
+        var body = Scenes.Find("FootBody");
         Press(KeyCode.S);
         Assert.Equal(1, body.transform.right.y, 3);
         Press(KeyCode.S);
