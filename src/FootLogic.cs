@@ -202,7 +202,7 @@ public class FootLogic : MonoBehaviour
     private void Jump()
     {
         // On butter the impulse is 9 / 1.2 = 7.5.
-        float jumpPower = isTouchingButter ? jumpForce / 1.2f : 9f;
+        float jumpPower = isTouchingButter ? jumpForce / 1.2f : jumpForce;
 
         // Zeroing vertical speed makes the jump height independent of the prior fall.
         m_rigidbody.velocity = new Vector2(m_rigidbody.velocity.x, 0);
