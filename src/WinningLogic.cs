@@ -33,7 +33,7 @@ public class WinningLogic : MonoBehaviour
     {
         if (collision.tag == "Player")
         {
-            StartCoroutine(LevelSqueeze(-180f, 0.75f));
+            StartCoroutine(LevelRevolve(-180f, 0.75f));
             StartCoroutine(InstantiatePlayer(0.75f));
 
             if (m_audioSource)
@@ -46,17 +46,17 @@ public class WinningLogic : MonoBehaviour
         }
     }
 
-    private IEnumerator LevelSqueeze(float zSqueeze, float seconds)
+    private IEnumerator LevelRevolve(float zRotation, float seconds)
     {
-        Vector3 originalSize = Vector3.zero;
-        Vector3 newSize = new Vector3(originalSize.x, originalSize.y, zSqueeze);
+        Vector3 originalRotation = Vector3.zero;
+        Vector3 newRotation = new Vector3(originalRotation.x, originalRotation.y, zRotation);
 
         float t = 0f;
         while (t <= 1.0f)
         {
             t += Time.deltaTime / seconds;
 
-            m_level.transform.rotation = Quaternion.Euler(Vector3.Lerp(originalSize, newSize, t));
+            m_level.transform.rotation = Quaternion.Euler(Vector3.Lerp(originalRotation, newRotation, t));
             yield return null;
         }
     }
