@@ -8,7 +8,7 @@ public class TriangleLogic : MonoBehaviour
     public float rotateSpeed = 100f;
     private Rigidbody2D m_rigidbody;
     private bool m_isRotate;
-    private float m_isLeft;
+    private float m_rotateDirection;
 
     // Start is called before the first frame update
     void Start()
@@ -23,12 +23,12 @@ public class TriangleLogic : MonoBehaviour
         if (Input.GetButton("Fire1"))
         {
             m_isRotate = true;
-            m_isLeft = -1f;
+            m_rotateDirection = -1f;
         }
         if (Input.GetButton("Fire2"))
         {
             m_isRotate = true;
-            m_isLeft = 1f;
+            m_rotateDirection = 1f;
         }
     }
 
@@ -38,7 +38,7 @@ public class TriangleLogic : MonoBehaviour
         // it. e.g. 100 * 0.02 = 2 degrees per step.
         if (m_isRotate)
         {
-            m_rigidbody.MoveRotation(m_rigidbody.rotation + m_isLeft * rotateSpeed * Time.fixedDeltaTime);
+            m_rigidbody.MoveRotation(m_rigidbody.rotation + m_rotateDirection * rotateSpeed * Time.fixedDeltaTime);
             m_isRotate = false;
         }
     }
