@@ -155,15 +155,9 @@ public class LevelTests
     [Fact]
     public void DrillBreaksABlockItRunsInto()
     {
-        Host.Load(0, () =>
-        {
-            var drill = Scenes.Box("Drill", 0, 0);
-            drill.AddComponent<Rigidbody2D>().velocity = new Vector2(5, 0);
-            drill.GetComponent<Rigidbody2D>().gravityScale = 0;
-            drill.AddComponent<DrillHead>();
-            block = Scenes.Box("Block", 3, 0, tag: "DestroyableBlock");
-        });
-        Host.Run(0.5f);
+        Host.Load(2);
+        block = Scenes.Find("Block");
+        Host.Run(0.7f);
         Assert.False(block);
     }
 
